@@ -1,0 +1,21 @@
+using Common.Web.DataModels;
+using Luminar.WebView.Interfaces;
+
+namespace Luminar.WebView.DataModels
+{
+	internal class WebBrowserSettings : WebBrowserSettingsBase
+	{
+		/// <summary>
+		/// Every window using these settings sends its page calls to the given callback.
+		/// </summary>
+		public WebBrowserSettings(string productName, ICefJsObjectCallBack cefJsObjectCallBack)
+		{
+			Title = productName;
+			CefJsObjectContainer = new CefJsObjectContainer(cefJsObjectCallBack);
+
+			// Defaults; the news path overwrites them with server sizes.
+			Width = 1024;
+			Height = 700;
+		}
+	}
+}

@@ -1,8 +1,11 @@
 // Stand-in for the shared Common.Infrastructure library: extensions, events, host service interfaces,
-// logging; analytics and the system browser only print what they would do.
+// logging and a working request helper; analytics and the system browser only print what they would do.
 using Common.Infrastructure.Logics.Loggers;
 using Prism.Events;
+using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
+using System.Text;
+using System.Text.Json;
 using Common.Web.DataModels;
 
 namespace Common.Infrastructure.Common.Extensions
@@ -98,5 +101,26 @@ namespace Common.Infrastructure.Logics.Special
 		Task<ContentResponseData> GetServerContentResultAsync(string serverUrl, string requestData);
 
 		string BuildRequestData(Dictionary<string, string> parameters);
+	}
+
+	/// <summary>
+	/// Posts the request as a URL-encoded form and reads the JSON answer; an empty body is no answer.
+	/// </summary>
+	public class SpecialWebHelper : ISpecialWebHelper
+	{
+		private static readonly HttpClient _httpClient = new();
+
+		public bool IsNetworkAvailable() => NetworkInterface.GetIsNetworkAvailable();
+
+		public string BuildRequestData(Dictionary<string, string> parameters)
+			=> string.Join("&", parameters.Select(p => $"{Uri.EscapeDataString(p.Key)}={Uri.EscapeDataString(p.Value)}"));
+
+		public async Task<ContentResponseData> GetServerContentResultAsync(string serverUrl, string requestData)
+		{
+			HttpResponseMessage response = await _httpClient.PostAsync(serverUrl,
+				new StringContent(requestData, Encoding.UTF8, "application/x-www-form-urlencoded"));
+			string body = await response.Content.ReadAsStringAsync();
+			return body == "" ? null : JsonSerializer.Deserialize<ContentResponseData>(body, JsonSerializerOptions.Web);
+		}
 	}
 }

@@ -83,9 +83,13 @@ namespace Luminar.WebView.Helpers
 			InitWebWindow();
 
 			_webBrowserSettings.BrowserUri = url;
+			// Reset from an earlier news popup's size and hosts.
+			_webBrowserSettings.Width = 1024;
+			_webBrowserSettings.Height = 700;
 			// Cleared so scripts set for an earlier window are not injected into this page.
 			_webBrowserSettings.JavaScriptList = new List<string>();
 			_webBrowserSettings.UriListToNotifyOnRequest = urlExternal;
+			_webBrowserSettings.HostsListToOpenInExternalBrowser = new List<string>();
 
 			ActivateWebViewModel dataContext = new ActivateWebViewModel(_webBrowserSettings);
 			_webWindow.DataContext = dataContext;

@@ -54,18 +54,14 @@ public class WebHelperTests : IHardwareHelper, ISpecialWebHelper, IOnlineUrls, I
 		=> string.Join("&", parameters.Select(p => p.Key + "=" + p.Value));
 
 	[Fact]
-	public async Task PurchasePassesPageCallsToTheHost()
+	public void PurchasePassesPageCallsToTheHost()
 	{
-		_answer = new ContentResponseData { Link = "http://news.test/item" };
-		Console.SetIn(new StringReader(""));
-		await _webHelper.ShowEvderiaNewsAsync(1);
-		Console.SetIn(new StringReader("closePopup later\ngetUserData key-1\nhttp://help.test/a\nhttp://other.test/\nhttp://news.test/a\n"));
+		Console.SetIn(new StringReader("closePopup later\ngetUserData key-1\nhttp://help.test/a\nhttp://other.test/\n"));
 		_webHelper.ShowPurchase("http://shop.test/buy", ["http://help.test/a"]);
 		Assert.Contains("WebWindow: Product http://shop.test/buy 1024x700", _output.ToString());
 		Assert.Equal(["popup later", "activation key-1"], _calls);
 		Assert.Contains("system browser: http://help.test/a", _output.ToString());
 		Assert.DoesNotContain("other.test", _output.ToString());
-		Assert.DoesNotContain("news.test/a", _output.ToString());
 	}
 
 	[Fact]

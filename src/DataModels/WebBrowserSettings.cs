@@ -5,6 +5,9 @@ namespace Luminar.WebView.DataModels
 {
 	internal class WebBrowserSettings : WebBrowserSettingsBase
 	{
+		public const int DefaultWidth = 1024;
+		public const int DefaultHeight = 700;
+
 		/// <summary>
 		/// Every window using these settings sends its page calls to the given callback.
 		/// </summary>
@@ -14,8 +17,8 @@ namespace Luminar.WebView.DataModels
 			CefJsObjectContainer = new CefJsObjectContainer(cefJsObjectCallBack);
 
 			// Defaults; the news path overwrites them with server sizes.
-			Width = 1024;
-			Height = 700;
+			Width = DefaultWidth;
+			Height = DefaultHeight;
 		}
 	}
 }

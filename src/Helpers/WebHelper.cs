@@ -84,12 +84,12 @@ namespace Luminar.WebView.Helpers
 
 			_webBrowserSettings.BrowserUri = url;
 			// Reset from an earlier news popup's size and hosts.
-			_webBrowserSettings.Width = 1024;
-			_webBrowserSettings.Height = 700;
+			_webBrowserSettings.Width = WebBrowserSettings.DefaultWidth;
+			_webBrowserSettings.Height = WebBrowserSettings.DefaultHeight;
+			_webBrowserSettings.HostsListToOpenInExternalBrowser = new List<string>();
 			// Cleared so scripts set for an earlier window are not injected into this page.
 			_webBrowserSettings.JavaScriptList = new List<string>();
 			_webBrowserSettings.UriListToNotifyOnRequest = urlExternal;
-			_webBrowserSettings.HostsListToOpenInExternalBrowser = new List<string>();
 
 			ActivateWebViewModel dataContext = new ActivateWebViewModel(_webBrowserSettings);
 			_webWindow.DataContext = dataContext;

@@ -47,15 +47,11 @@ namespace Common.Infrastructure.Interfaces
 		BundleIdEnum BundleId { get; }
 	}
 
-	public interface IOnlineUrlsBase
+	public interface IOnlineUrls
 	{
 		string EvderiaCom { get; }
 
 		string EvderiaNews { get; }
-	}
-
-	public interface IOnlineUrls : IOnlineUrlsBase
-	{
 	}
 }
 

@@ -115,11 +115,10 @@ namespace Luminar.WebView.Helpers
             _webBrowserSettings.Width = responseContent.Width + 1;
             _webBrowserSettings.Height = responseContent.Height + 1;
             _webBrowserSettings.JavaScriptList = new List<string>();
-            IOnlineUrlsBase onlineUrlsPreset = _onlineUrls;
             // Links to this host open in the system browser rather than inside the popup.
             _webBrowserSettings.HostsListToOpenInExternalBrowser = new List<string>
             {
-                new System.Uri(onlineUrlsPreset.EvderiaCom).Host
+                new System.Uri(_onlineUrls.EvderiaCom).Host
             };
 
             WebViewModel dataContext = new WebViewModel(_webBrowserSettings);
@@ -145,8 +144,7 @@ namespace Luminar.WebView.Helpers
                 return new ContentResponseData();
 		    }
 
-            IOnlineUrlsBase onlineUrlsPreset = _onlineUrls;
-            string serverUrl = onlineUrlsPreset.EvderiaNews;
+            string serverUrl = _onlineUrls.EvderiaNews;
 			string requestDataString = GetEvderiaNewsData(launchNumber);
 			
             return await _specialWebHelper.GetServerContentResultAsync(serverUrl, requestDataString)

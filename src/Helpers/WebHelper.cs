@@ -33,7 +33,7 @@ namespace Luminar.WebView.Helpers
 		private SurveyWebWindow _surveyWebWindow;
 
 		private readonly Func<string, Task> _onActivationResult;
-		private readonly System.Action<string> _onClosePopup;
+		private readonly Action<string> _onClosePopup;
 
 		private readonly IHardwareHelper _hardwareHelper;
 		private readonly ISpecialWebHelper _specialWebHelper;
@@ -48,7 +48,7 @@ namespace Luminar.WebView.Helpers
 			ISpecialWebHelper specialWebHelper,
 			string productName,
 			Func<string, Task> onActivationResult,
-			System.Action<string> onClosePopup,
+			Action<string> onClosePopup,
 			IOnlineUrls onlineUrls,
 			IApplicationInfo applicationInfo,
 			ISurveyWebClient surveyWebClient,
@@ -118,7 +118,7 @@ namespace Luminar.WebView.Helpers
             // Links to this host open in the system browser rather than inside the popup.
             _webBrowserSettings.HostsListToOpenInExternalBrowser = new List<string>
             {
-                new System.Uri(_onlineUrls.EvderiaCom).Host
+                new Uri(_onlineUrls.EvderiaCom).Host
             };
 
             WebViewModel dataContext = new WebViewModel(_webBrowserSettings);

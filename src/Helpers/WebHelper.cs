@@ -201,7 +201,7 @@ namespace Luminar.WebView.Helpers
 			var bundleId = ((int)_applicationInfo.BundleId).ToString();
 
 			// Keys are the names the news server reads.
-			var requestParametersList = new Dictionary<string, string>
+			var requestParameters = new Dictionary<string, string>
 			{
 				{ "appVersion", appVersion },
 				{ "bundleId", bundleId },
@@ -210,7 +210,7 @@ namespace Luminar.WebView.Helpers
 				{ "serial", serialNumber },
 			};
 
-			return _specialWebHelper.BuildRequestData(requestParametersList);
+			return _specialWebHelper.BuildRequestData(requestParameters);
 		}
 
 		public void ShowSurvey()
